@@ -36,13 +36,14 @@ public class NabuAuthorizationRegistry : INabuAuthorizationRegistry
 
     public async Task RegisterAllNabuAuthorizeFromAssemblies(params Assembly[] assemblies) => await Task.Run(() =>
     {
-        // Matches by the interface's simple name, and every matching type must be instantiable
-        // with a parameterless constructor; abstract bases such as Right or Role implement it too.
-        foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => t.GetInterface("IHumbabaAuthorize") != null))
+        // Matches by the interface's simple name; abstract and open generic bases such as Right or
+        // RightOn<T> implement it too and are skipped, every other match must be instantiable with
+        // a parameterless constructor.
+        foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => t.GetInterface("IHumbabaAuthorize") != null && !t.IsAbstract && !t.ContainsGenericParameters))
         {
             ConstructorInfo? constructor = type.GetConstructor(Array.Empty<Type>());
-            // One type without a parameterless constructor aborts the scan; instances built before
-            // it stay registered.
+            // One concrete type without a parameterless constructor aborts the scan; instances built
+            // before it stay registered.
             if (constructor == null)
                 throw new ArgumentException($"{type.FullName} don't have parameterless constructor");
             IHumbabaAuthorize instance = (IHumbabaAuthorize)constructor.Invoke(Array.Empty<object>());

@@ -87,9 +87,9 @@ public class JobTests
         Assert.Equal(new IHumbabaAuthorize?[] { admin }, registry["unknown", typeof(Admin).FullName!]);
         Assert.Same(admin, ((INabuAuthorizationRegistry)registry).GetInstance<Admin>());
 
-        await registry.RegisterAllNabuAuthorizeFromAssemblies(typeof(JobTests).Assembly);
+        // The library's own abstract and open generic bases are skipped, not an abort.
+        await registry.RegisterAllNabuAuthorizeFromAssemblies(typeof(Right).Assembly, typeof(JobTests).Assembly);
         Assert.IsType<Reader>(registry[typeof(Reader).FullName!]);
-        await Assert.ThrowsAsync<ArgumentException>(() => registry.RegisterAllNabuAuthorizeFromAssemblies(typeof(Right).Assembly));
     }
 
     [Fact]
