@@ -46,14 +46,12 @@ public abstract class AbstractHumbabaAuthorizationService : IHumbabaAuthorizatio
         IEnumerable<string> resources = await GetAllResources();
         List<string> authorized = new();
         T sample = new();
-#pragma warning disable CS8620
         foreach (string resource in resources)
         {
             IHumbabaAuthorize right = sample.Instantiate(resource);
             if (roles.Any(r => r.Authorize(right)))
                 authorized.Add(resource);
         }
-#pragma warning restore CS8620
 
         return authorized;
     }
