@@ -46,9 +46,9 @@ public sealed class RoleFactory
     {
         // Looks up the overload taking one string, i.e. the generic MakeRole<T>; roleType must
         // satisfy its Role and new() constraints or MakeGenericMethod throws.
-        MethodInfo makedMethod = typeof(RoleFactory).GetMethod(nameof(MakeRole), new[] { typeof(string) })?.MakeGenericMethod(roleType) ?? throw new IncompleteInitialization();
-        Task task = (Task)(makedMethod.Invoke(this, new object[] { resource }) ?? throw new IncompleteInitialization());
-        PropertyInfo resultPropertyInfo = task.GetType()?.GetProperty("Result") ?? throw new InvalidOperationException();
+        MethodInfo makeRoleMethod = typeof(RoleFactory).GetMethod(nameof(MakeRole), new[] { typeof(string) })?.MakeGenericMethod(roleType) ?? throw new IncompleteInitialization();
+        Task task = (Task)(makeRoleMethod.Invoke(this, new object[] { resource }) ?? throw new IncompleteInitialization());
+        PropertyInfo resultPropertyInfo = task.GetType().GetProperty("Result") ?? throw new InvalidOperationException();
         // Awaited first so Result is read only after completion and any failure surfaces here.
         await task;
 
