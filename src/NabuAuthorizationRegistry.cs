@@ -39,7 +39,7 @@ public class NabuAuthorizationRegistry : INabuAuthorizationRegistry
         // Matches by the interface's simple name; abstract and open generic bases such as Right or
         // RightOn<T> implement it too and are skipped, every other match must be instantiable with
         // a parameterless constructor.
-        foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => t.GetInterface("IHumbabaAuthorize") != null && !t.IsAbstract && !t.ContainsGenericParameters))
+        foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => t.GetInterface(nameof(IHumbabaAuthorize)) != null && !t.IsAbstract && !t.ContainsGenericParameters))
         {
             ConstructorInfo? constructor = type.GetConstructor(Array.Empty<Type>());
             // One concrete type without a parameterless constructor aborts the scan; instances built
