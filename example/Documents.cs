@@ -11,37 +11,37 @@ public class Document
 public class Read : RightOn<Document>
 {
     public override IHumbabaAuthorize Instantiate() => new Read();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Read { ResourceValue = sourceValueIdentity };
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Read { ResourceValue = resourceValueIdentity };
 }
 
 public class Edit : RightOn<Document>
 {
     public override IHumbabaAuthorize Instantiate() => new Edit();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Edit { ResourceValue = sourceValueIdentity };
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Edit { ResourceValue = resourceValueIdentity };
 }
 
 public class Administrate : Right
 {
     public override IHumbabaAuthorize Instantiate() => new Administrate();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Administrate();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Administrate();
 }
 
 public class Reader : RoleOn<Document>
 {
     public override IHumbabaAuthorize Instantiate() => new Reader();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Reader();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Reader();
 }
 
 public class Editor : RoleOn<Document>
 {
     public override IHumbabaAuthorize Instantiate() => new Editor();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Editor();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Editor();
 }
 
 public class Administrator : Role
 {
     public override IHumbabaAuthorize Instantiate() => new Administrator();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Administrator();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Administrator();
 }
 
 public class ReaderRights : IRightsFactory<Reader>

@@ -32,7 +32,7 @@ public interface IHumbabaAuthorize
     /// </summary>
     IHumbabaAuthorize Instantiate();
 
-    IHumbabaAuthorize Instantiate(string sourceValueIdentity);
+    IHumbabaAuthorize Instantiate(string resourceValueIdentity);
 }
 
 /// <summary>

@@ -27,5 +27,5 @@ public abstract class Right : IHumbabaAuthorize
     }
 
     public abstract IHumbabaAuthorize Instantiate();
-    public abstract IHumbabaAuthorize Instantiate(string sourceValueIdentity);
+    public abstract IHumbabaAuthorize Instantiate(string resourceValueIdentity);
 }

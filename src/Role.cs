@@ -28,5 +28,5 @@ public abstract class Role : IHumbabaAuthorize
     }
 
     public abstract IHumbabaAuthorize Instantiate();
-    public abstract IHumbabaAuthorize Instantiate(string sourceValueIdentity);
+    public abstract IHumbabaAuthorize Instantiate(string resourceValueIdentity);
 }

@@ -11,19 +11,19 @@ public class Doc
 public class ReadDoc : RightOn<Doc>
 {
     public override IHumbabaAuthorize Instantiate() => new ReadDoc();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new ReadDoc { ResourceValue = sourceValueIdentity };
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new ReadDoc { ResourceValue = resourceValueIdentity };
 }
 
 public class Admin : Right
 {
     public override IHumbabaAuthorize Instantiate() => new Admin();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Admin();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Admin();
 }
 
 public class Reader : RoleOn<Doc>
 {
     public override IHumbabaAuthorize Instantiate() => new Reader();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Reader();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Reader();
 }
 
 public class Boss : Role
@@ -31,7 +31,7 @@ public class Boss : Role
     public Boss(params Right[] rights) => Rights = rights;
     public Boss() { }
     public override IHumbabaAuthorize Instantiate() => new Boss();
-    public override IHumbabaAuthorize Instantiate(string sourceValueIdentity) => new Boss();
+    public override IHumbabaAuthorize Instantiate(string resourceValueIdentity) => new Boss();
 }
 
 public class ReaderRights : IRightsFactory<Reader>
